@@ -1,11 +1,6 @@
 using System;
 
 using PixelEngine;
-using PixelEngine.Grafik;
-using PixelEngine.Graphics;
-using PixelEngine.Sonido;
-using PixelEngine.Entrada;
-using PixelEngine.Sistema;
 using Sce.PlayStation.Core;
 using Alone;
 
@@ -29,17 +24,17 @@ namespace Alone
             // or more is Large. For example, a width of 720 gives Medium.
             if ( x < 500 )
             {
-                game = new AloneGame( x, y, EScreenSize.Small );
+                game = new AloneGame( x, y, EScreenSize.Small, false, true );
             }
             else
             {
                 if ( x < 960 )
                 {
-                    game = new AloneGame( x, y, EScreenSize.Medium );
+                    game = new AloneGame( x, y, EScreenSize.Medium, false, true );
                 }
                 else
                 {
-                    game = new AloneGame( x, y, EScreenSize.Large );
+                    game = new AloneGame( x, y, EScreenSize.Large, false, true );
                 }
             }
             //Iniciamos el juego.

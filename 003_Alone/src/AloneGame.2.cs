@@ -4,7 +4,6 @@ using System.Collections;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
@@ -17,7 +16,6 @@ using AdventureLib.IOS;
 #endif
 using AdventureLib;
 using PixelEngine;
-using AdventureLib.Particle;
 
 namespace Alone
 {
@@ -199,6 +197,20 @@ namespace Alone
 
 	public class AboutDialog : InputDialog
 	{
+		public AboutDialog()
+			: base( PixGame.Instance.GetImage( "PopupOutlineNinePatch") )
+		{
+			this.CloseAction = AloneGame.Instance.ClosePopup;
+
+            VerticalStack panel = new VerticalStack();
+            panel.Children.Add(new TextBlock("A Brarafen Software Game\n"));
+            panel.Children.Add(new LogoTouchButton( "Facebook", "LogoFacebook", "Facebook:\nfacebook.com/ExampleStudio"));
+            panel.Children.Add(new LogoTouchButton( "Twitter", "LogoTwitter", "Twitter:\n@ExampleStudio"));
+            this.SetContents( panel );
+
+			AddInput( new DialogInput() { Text = "Back", ButtonName = "ContinueOrBack", CloseOnInput = true } );
+		}
+
 		public override void HandleInput( PixInputManager inputManager)
 		{
 			base.HandleInput( inputManager );
