@@ -324,6 +324,12 @@ namespace PixelEngine
             PixGameBase.Instance.GamePurchased();
         }
 
+        /// <summary>For tests only: the store forgets the purchase.</summary>
+        public static void ForgetPurchase()
+        {
+            IsPurchased = false;
+        }
+
         public static void RateGame() { Console.WriteLine("Store: rate " + AppID); }
         public static void ShowCompany() { Console.WriteLine("Store: company page"); }
         public static void OpenUrl(string url) { Console.WriteLine("Open URL: " + url); }
