@@ -34,7 +34,7 @@ namespace Alone
             AddObject (SideDoor);
 
             {
-                SimpleObject Car = new SimpleObject ("Car");
+                SimpleObject Car = new Car ();
                 Car.X = StartX + PixGame.PixelScale * 10;
                 Car.Y = FloorMid - Car.Height;
                 AddObject (Car);
