@@ -233,9 +233,9 @@ namespace Alone
 			if (PixGameBase.InputManager.WasClicked ("Interact"))
 			{
 				// interact with the entity we're colliding with
-				if (collidingEntity!=null)
+				if (this.collidingEntity!=null)
 				{
-					collidingEntity.Interact(this);
+					this.collidingEntity.Interact(this);
 					UpdateContext ();
 				}
 
