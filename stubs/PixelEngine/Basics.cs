@@ -7,14 +7,14 @@ using Microsoft.Xna.Framework;
 
 namespace PixelEngine
 {
-    /// <summary>A colour with components from 0 to 1; the int constructors take 0 to 255.</summary>
+    /// <summary>A colour with components from 0 to 255, as the game reads them; the float constructor takes 0 to 1.</summary>
     public struct PixColor
     {
         public float R, G, B, A;
 
-        public PixColor(float r, float g, float b, float a) { R = r; G = g; B = b; A = a; }
+        public PixColor(float r, float g, float b, float a) { R = r * 255; G = g * 255; B = b * 255; A = a * 255; }
         public PixColor(int r, int g, int b) : this(r, g, b, 255) { }
-        public PixColor(int r, int g, int b, int a) : this(r / 255f, g / 255f, b / 255f, a / 255f) { }
+        public PixColor(int r, int g, int b, int a) { R = r; G = g; B = b; A = a; }
 
         public static PixColor Black { get { return new PixColor(0, 0, 0); } }
         public static PixColor White { get { return new PixColor(255, 255, 255); } }
@@ -24,7 +24,7 @@ namespace PixelEngine
 
         public Color ToColor()
         {
-            return new Color(R * A, G * A, B * A, A);
+            return new Color(R * A / (255f * 255f), G * A / (255f * 255f), B * A / (255f * 255f), A / 255f);
         }
     }
 
