@@ -309,7 +309,8 @@ namespace PixelEngine
         public static bool CanRateGame { get { return true; } }
         public static bool CanGoToCompany { get { return true; } }
         public static bool CanOpenURLs { get { return true; } }
-        public static bool IsKidsOnly { get { return false; } }
+        /// <summary>Whether the store sells the game as for kids only; a test may set it.</summary>
+        public static bool IsKidsOnly { get; set; }
 
         /// <summary>Asks the store to sell the game; it answers unpaid.</summary>
         public static void RequestPurchase()
