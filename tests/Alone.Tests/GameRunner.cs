@@ -16,6 +16,9 @@ namespace Alone.Tests
         public static AloneGame Start()
         {
             AppStore.ForgetPurchase();
+            // A new program starts with no kitten targets; earlier tests' games leave theirs behind.
+            Kitten.Targets.Clear();
+            PixGameBase.Random = new PixRandom(new System.Random(1));
             PixSaveState.FilePath = Path.Combine(Path.GetTempPath(), "alone-tests", Path.GetRandomFileName(), "save.txt");
             PixSaveState.Load();
             int x, y;
