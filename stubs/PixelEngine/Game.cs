@@ -190,9 +190,10 @@ namespace PixelEngine
         public void AddTouch(PixTouch touch) { touches.Add(touch); }
         public void AddGesture(PixGesture gesture) { gestures.Add(gesture); }
 
-        /// <summary>One frame: touches, inputs, the interface, the state, then every object unless paused.</summary>
+        /// <summary>One frame: inputs, touches, the interface, the state, then every object unless paused.</summary>
         public virtual void Update(float secondsElapsed)
         {
+            InputManager.Update();
             foreach (var touch in touches.ToArray())
             {
                 if (touch.TouchState == EPixTouchState.Pressed) InputManager.TouchPressed();
@@ -201,7 +202,6 @@ namespace PixelEngine
             touches.Clear();
             foreach (var gesture in gestures.ToArray()) UserInterface.Gesture(gesture);
             gestures.Clear();
-            InputManager.Update();
             UserInterface.HandleInput(InputManager);
             if (GameState != null) GameState.Update(secondsElapsed);
             if (!Paused)
