@@ -46,12 +46,10 @@ namespace Alone
 					if( touch.Position.X > actorX )
 					{
 						dx = 1;
-						actor.ForceMove = 1;
 					}
 					else
 					{
 						dx = -1;
-						actor.ForceMove = -1;
 					}
 					break;
 				case EPixTouchState.Pressed:
