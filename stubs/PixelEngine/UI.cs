@@ -312,6 +312,7 @@ namespace PixelEngine
     /// <summary>A button that holds the input of its name down while it is touched.</summary>
     public class TouchButton : UIElementWrapper
     {
+        private static List<TouchButton> held = new List<TouchButton>();
         private int touchID = -1;
 
         public string Name { get; private set; }
@@ -324,11 +325,28 @@ namespace PixelEngine
 
         protected virtual void PressedChanged() { }
 
+        /// <summary>A tap on the button is the button's, not the game's behind it.</summary>
+        public override bool HandleGesture(PixGesture gesture) { return true; }
+
+        /// <summary>Lets go of the buttons a finger holds, also those no longer on screen or taking input.</summary>
+        public static void Release(int touchID)
+        {
+            foreach (var button in held.ToArray())
+            {
+                if (button.touchID == touchID)
+                {
+                    button.touchID = -1;
+                    button.SetPressed(false);
+                }
+            }
+        }
+
         private void SetPressed(bool pressed)
         {
             if (Pressed != pressed)
             {
                 Pressed = pressed;
+                if (pressed) held.Add(this); else held.Remove(this);
                 PixGameBase.InputManager.SetTouchDown(Name, pressed);
                 PressedChanged();
             }
@@ -584,6 +602,7 @@ namespace PixelEngine
     public class PixUserInterface : Dock
     {
         private Stack<UIElement> activeInput = new Stack<UIElement>();
+        private UIElement activeAtPress;
 
         public bool NeedLayoutUpdate { get; set; } = true;
 
@@ -611,11 +630,18 @@ namespace PixelEngine
             }
         }
 
-        /// <summary>The element taking input gets the touch first, then the rest of the screen while nothing takes input.</summary>
+        /// <summary>
+        /// The element taking input gets the touch first, then the rest of the screen while nothing takes input.
+        /// A finger let go also lets go of the buttons it pressed.
+        /// </summary>
         public void Touch(PixTouch touch)
         {
             UpdateLayout();
             var active = ActiveInputElement;
+            if (touch.TouchState == EPixTouchState.Pressed)
+            {
+                activeAtPress = active;
+            }
             if (active != null)
             {
                 active.RouteTouch(touch, touch.TouchState != EPixTouchState.Pressed);
@@ -624,12 +650,21 @@ namespace PixelEngine
             {
                 RouteTouch(touch, touch.TouchState != EPixTouchState.Pressed);
             }
+            if (touch.TouchState == EPixTouchState.Released || touch.TouchState == EPixTouchState.Cancelled)
+            {
+                TouchButton.Release(touch.TouchID);
+            }
         }
 
+        /// <summary>A tap goes where its press went: none once the element taking input changed since the press.</summary>
         public void Gesture(PixGesture gesture)
         {
             UpdateLayout();
             var active = ActiveInputElement;
+            if (active != activeAtPress)
+            {
+                return;
+            }
             if (active != null)
             {
                 active.RouteGesture(gesture);
