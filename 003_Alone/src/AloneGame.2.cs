@@ -46,10 +46,12 @@ namespace Alone
 					if( touch.Position.X > actorX )
 					{
 						dx = 1;
+						actor.ForceMove = 1;
 					}
 					else
 					{
 						dx = -1;
+						actor.ForceMove = -1;
 					}
 					break;
 				case EPixTouchState.Pressed:

@@ -97,6 +97,7 @@ namespace PixelEngine
         private Dictionary<string, PixGameState> states = new Dictionary<string, PixGameState>();
         private List<PixTouch> touches = new List<PixTouch>();
         private List<PixGesture> gestures = new List<PixGesture>();
+        private List<PixGesture> readyGestures = new List<PixGesture>();
         private HashSet<PixObject> inGame = new HashSet<PixObject>();
 
         public static new PixGame Instance { get { return PixGameBase.Instance as PixGame; } }
@@ -188,6 +189,8 @@ namespace PixelEngine
 
         /// <summary>A touch of the screen, handled in the next update.</summary>
         public void AddTouch(PixTouch touch) { touches.Add(touch); }
+
+        /// <summary>A gesture is recognised from the touches before it: it is handled one update after them.</summary>
         public void AddGesture(PixGesture gesture) { gestures.Add(gesture); }
 
         /// <summary>One frame: inputs, touches, the interface, the state, then every object unless paused.</summary>
@@ -200,7 +203,9 @@ namespace PixelEngine
                 UserInterface.Touch(touch);
             }
             touches.Clear();
-            foreach (var gesture in gestures.ToArray()) UserInterface.Gesture(gesture);
+            foreach (var gesture in readyGestures) UserInterface.Gesture(gesture);
+            readyGestures.Clear();
+            readyGestures.AddRange(gestures);
             gestures.Clear();
             UserInterface.HandleInput(InputManager);
             if (GameState != null) GameState.Update(secondsElapsed);

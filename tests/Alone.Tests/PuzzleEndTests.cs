@@ -280,7 +280,7 @@ namespace Alone.Tests
                     game.AddTouch(new PixTouch { Position = at, TouchState = EPixTouchState.Pressed });
                     game.Run(GameRunner.Frame);
                     game.AddTouch(new PixTouch { Position = at, TouchState = EPixTouchState.Released });
-                    game.Run(GameRunner.Frame);
+                    game.Run(2 * GameRunner.Frame);
                 }
             }
             finally

@@ -256,7 +256,7 @@ namespace Alone.Tests
                 game.Run(hold);
                 game.AddTouch(new PixTouch { TouchID = 0, Position = at, TouchState = EPixTouchState.Released });
                 game.AddGesture(new PixGesture { GestureType = n == 1 ? EPixGestureType.DoubleTap : EPixGestureType.Tap, Position = at });
-                game.Run(GameRunner.Frame);
+                game.Run(2 * GameRunner.Frame);
             }
         }
 
