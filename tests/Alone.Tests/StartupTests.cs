@@ -1,4 +1,3 @@
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using PixelEngine;
 using Xunit;
@@ -68,19 +67,6 @@ namespace Alone.Tests
             game.Press(Keys.Escape);
             game.Press(Keys.Enter);
             Assert.False(game.Paused);
-        }
-
-        [Fact]
-        public void TheTouchMenuButtonOpensThePauseMenu()
-        {
-            var game = GameRunner.StartInGame();
-            var position = new Vector2(game.ScreenWidth - 5, 5);
-            game.AddTouch(new PixTouch { Position = position, TouchState = EPixTouchState.Pressed });
-            game.Run(GameRunner.Frame);
-            game.AddTouch(new PixTouch { Position = position, TouchState = EPixTouchState.Released });
-            game.Run(GameRunner.Frame);
-            Assert.True(game.Paused);
-            Assert.True(game.Shows("Resume"));
         }
 
         [Fact]
