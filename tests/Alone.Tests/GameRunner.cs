@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using AdventureLib;
 using Alone;
 using Microsoft.Xna.Framework.Input;
 using PixelEngine;
@@ -58,6 +61,32 @@ namespace Alone.Tests
             PixGameBase.InputManager.Keyboard = new KeyboardState();
             game.Update(Frame);
             game.Draw();
+        }
+
+        /// <summary>Puts the player on the floor of the thing's room in front of it (or up at it).</summary>
+        public static void StandAt(this AloneGame game, RoomObject thing, bool up = false)
+        {
+            game.Player.Room = thing.Room;
+            game.Player.X = thing.MidX - game.Player.Width / 2;
+            game.Player.Y = (up ? thing.BoundingBox.Bottom : thing.Room.FloorMid) - game.Player.Height;
+            game.MoveCameraInstantly = true;
+            game.Run(0.1f);
+        }
+
+        /// <summary>The visible touch button of the input name.</summary>
+        public static TouchButton Button(this AloneGame game, string name)
+        {
+            return Walk(game.UserInterface).OfType<TouchButton>().First(b => b.Name == name && b.Visible);
+        }
+
+        /// <summary>The element and all inside it.</summary>
+        public static IEnumerable<UIElement> Walk(UIElement element)
+        {
+            yield return element;
+            foreach (var child in element.Elements)
+            {
+                foreach (var inner in Walk(child)) yield return inner;
+            }
         }
 
         /// <summary>Whether the last frame drew the text.</summary>

@@ -21,14 +21,6 @@ namespace Alone.Tests
             return game;
         }
 
-        // Stands the girl on the floor of the thing's room, in front of it.
-        private static void StandAt(AloneGame game, RoomObject thing)
-        {
-            game.Player.X = thing.X + thing.Width / 2 - game.Player.Width / 2;
-            game.Player.Y = thing.Room.FloorMid - game.Player.Height;
-            game.Run(0.2f);
-        }
-
         private static T Find<T>(AloneGame game) where T : PixObject
         {
             return game.Scene.Objects.OfType<T>().Single();
@@ -38,12 +30,12 @@ namespace Alone.Tests
         private static Ladder ExtendLadder(AloneGame game)
         {
             var ladder = Find<Ladder>(game);
-            StandAt(game, ladder);
+            game.StandAt(ladder);
             game.Press(Keys.Z);
-            StandAt(game, Find<Trapdoor>(game));
+            game.StandAt(Find<Trapdoor>(game));
             game.Press(Keys.Z);
             game.Run(2f);
-            StandAt(game, ladder);
+            game.StandAt(ladder);
             Assert.True(game.Shows("Extend Ladder"));
             game.Press(Keys.X);
             return ladder;
@@ -52,14 +44,14 @@ namespace Alone.Tests
         private static void TakeLamp(AloneGame game)
         {
             var lamp = (game.GetRoom("Hallway") as Hallway).Lamp;
-            StandAt(game, lamp);
+            game.StandAt(lamp);
             game.Press(Keys.Z);
             Assert.Same(lamp, game.Player.Item);
         }
 
         private static void StopClock(AloneGame game)
         {
-            StandAt(game, (game.GetRoom("DiningRoom") as DiningRoom).Clock);
+            game.StandAt((game.GetRoom("DiningRoom") as DiningRoom).Clock);
             game.Player.Item = new ClockKey();
             game.Press(Keys.Z);
             game.Press(Keys.X);
@@ -75,12 +67,12 @@ namespace Alone.Tests
         public void TheClockKeyUnlocksTheClockAndStoppingThePendulumEndsTheTicking()
         {
             var game = StartPurchased();
-            StandAt(game, Find<ClockKey>(game));
+            game.StandAt(Find<ClockKey>(game));
             game.Press(Keys.Z);
             Assert.IsType<ClockKey>(game.Player.Item);
 
             var clock = (game.GetRoom("DiningRoom") as DiningRoom).Clock;
-            StandAt(game, clock);
+            game.StandAt(clock);
             int sounds = game.Sounds.Count;
             game.Run(2.5f);
             Assert.True(Ticks(game, sounds) >= 2);
@@ -113,7 +105,7 @@ namespace Alone.Tests
             Assert.True(game.Shows("Climb Ladder"));
 
             TakeLamp(game);
-            StandAt(game, ladder);
+            game.StandAt(ladder);
             game.Press(Keys.X);
             var hallway = game.GetRoom("Hallway") as Hallway;
             Assert.True(game.Player.BoundingBox.Bottom <= hallway.AtticFloor);
@@ -136,13 +128,13 @@ namespace Alone.Tests
         {
             var game = StartPurchased();
             var ladder = Find<Ladder>(game);
-            StandAt(game, ladder);
+            game.StandAt(ladder);
             game.Press(Keys.Z);
             var hallway = game.GetRoom("Hallway") as Hallway;
-            StandAt(game, Find<KittyBed>(game));
+            game.StandAt(Find<KittyBed>(game));
             game.Press(Keys.Z);
             game.Run(2f);
-            StandAt(game, ladder);
+            game.StandAt(ladder);
             Assert.False(game.Shows("Extend Ladder"));
             game.Press(Keys.X);
             Assert.Equal("Closed", Find<Trapdoor>(game).Animation.CurrentSequence.Name);
@@ -150,14 +142,14 @@ namespace Alone.Tests
             game.Press(Keys.Z);
             ladder = ExtendLadder(game);
             TakeLamp(game);
-            StandAt(game, Find<KittyBed>(game));
+            game.StandAt(Find<KittyBed>(game));
             game.Press(Keys.Z);
             game.Run(2f);
-            StandAt(game, hallway.Lamp);
+            game.StandAt(hallway.Lamp);
             game.Press(Keys.X);
             Assert.True(hallway.Lamp.On);
 
-            StandAt(game, ladder);
+            game.StandAt(ladder);
             game.Press(Keys.X);
             game.Run(3f, Keys.Left);
             Assert.Same(hallway, game.CurrentRoom);
@@ -169,10 +161,10 @@ namespace Alone.Tests
         {
             var game = GameRunner.StartInGame();
             var vase = Find<Vase>(game);
-            StandAt(game, vase);
+            game.StandAt(vase);
             game.Press(Keys.Z);
             var sink = (game.GetRoom("Kitchen") as Kitchen).Sink;
-            StandAt(game, sink);
+            game.StandAt(sink);
             Assert.True(game.Shows("Turn Water on"));
             Assert.True(game.Shows("Drop Vase"));
 
@@ -204,14 +196,14 @@ namespace Alone.Tests
             ("yapping on the phone", g => (g.GetRoom("Kitchen") as Kitchen).Mom.DrinkWine()),
             ("brother to bed first", g => typeof(Brother).GetProperty("InBed").SetValue((g.GetRoom("BedroomBrother") as BedroomBrother).Brother, true)),
             ("That clock will", StopClock),
-            ("static", g => { StandAt(g, Find<TV>(g)); g.Press(Keys.X); }),
-            ("sink running", g => { StandAt(g, (g.GetRoom("Kitchen") as Kitchen).Sink); g.Press(Keys.X); }),
+            ("static", g => { g.StandAt(Find<TV>(g)); g.Press(Keys.X); }),
+            ("sink running", g => { g.StandAt((g.GetRoom("Kitchen") as Kitchen).Sink); g.Press(Keys.X); }),
         };
 
         private static Bed GoToBed(AloneGame game)
         {
             var bed = Find<Bed>(game);
-            StandAt(game, bed);
+            game.StandAt(bed);
             game.Press(Keys.X);
             return bed;
         }
@@ -221,7 +213,7 @@ namespace Alone.Tests
         {
             var game = StartPurchased();
             var sink = (game.GetRoom("Kitchen") as Kitchen).Sink;
-            StandAt(game, sink);
+            game.StandAt(sink);
             game.Press(Keys.X);
             foreach (var (says, silence) in Noises)
             {
@@ -235,12 +227,6 @@ namespace Alone.Tests
             Assert.Equal("GirlSleep", GoToBed(game).Animation.CurrentSequence.Name);
             Assert.False(game.InGame);
             Assert.Contains("GoToBed", AppStore.AchievementInterface.Awarded);
-        }
-
-        private static TouchButton FindButton(UIElement element, string name)
-        {
-            if (element is TouchButton button && button.Name == name) return button;
-            return element.Elements.Select(e => FindButton(e, name)).FirstOrDefault(b => b != null);
         }
 
         [Fact]
@@ -275,7 +261,7 @@ namespace Alone.Tests
                 game.Press(Keys.M);
                 foreach (var name in new[] { "Facebook", "Twitter" })
                 {
-                    var bounds = FindButton(game.UserInterface, name).Bounds;
+                    var bounds = game.Button(name).Bounds;
                     var at = new Vector2(bounds.Center.X, bounds.Center.Y);
                     game.AddTouch(new PixTouch { Position = at, TouchState = EPixTouchState.Pressed });
                     game.Run(GameRunner.Frame);

@@ -23,16 +23,6 @@ namespace Alone.Tests
             AppStore.IsKidsOnly = false;
         }
 
-        /// <summary>Puts the player on the floor of the thing's room in front of it (or up at it).</summary>
-        private static void StandAt(AloneGame game, RoomObject thing, bool up = false)
-        {
-            game.Player.Room = thing.Room;
-            game.Player.X = thing.MidX - game.Player.Width / 2;
-            game.Player.Y = (up ? thing.BoundingBox.Bottom : thing.Room.FloorMid) - game.Player.Height;
-            game.MoveCameraInstantly = true;
-            game.Run(0.1f);
-        }
-
         /// <summary>Puts the item in the player's hand.</summary>
         private static T Hold<T>(AloneGame game) where T : InventoryItem
         {
@@ -82,7 +72,7 @@ namespace Alone.Tests
         {
             var game = GameRunner.StartInGame();
             var living = (LivingRoom)game.GetRoom("LivingRoom");
-            StandAt(game, living.TV);
+            game.StandAt(living.TV);
             Key(game, Keys.X);
             Assert.False(living.TV.On);
             game.Run(1f);
@@ -99,7 +89,7 @@ namespace Alone.Tests
             ladder.Y = porch.FloorMid - ladder.Height;
             ladder.FloorLevel = porch.FloorMid;
             Hold<Screwdriver>(game);
-            StandAt(game, ladder);
+            game.StandAt(ladder);
             Key(game, Keys.X);
             Key(game, Keys.X);
             Assert.True(game.Shows("Short out TV Antenna with Screwdriver"));
@@ -110,7 +100,7 @@ namespace Alone.Tests
             Assert.True(Sounding(game, "Snoring"));
             Assert.Contains("DishBroken", AppStore.AchievementInterface.Awarded);
 
-            StandAt(game, living.TV);
+            game.StandAt(living.TV);
             game.Run(9f);
             Assert.Equal("Sunset", Find<InsideWindow>(game, "LivingRoom").Animation.CurrentSequence.Name);
             Assert.InRange(game.BackgroundColor.R, 1f, 40f);
@@ -129,36 +119,36 @@ namespace Alone.Tests
             var kitchen = (Kitchen)game.GetRoom("Kitchen");
             var sprinkler = Find<Sprinkler>(game);
             var mower = yard.Neighbor.Lawnmower;
-            StandAt(game, sprinkler);
+            game.StandAt(sprinkler);
             Key(game, Keys.X);
             Assert.False(sprinkler.On);
             Assert.True(game.Shows("The dog seems protective"));
 
-            StandAt(game, Find<Fridge>(game, "Kitchen"));
+            game.StandAt(Find<Fridge>(game, "Kitchen"));
             Key(game, Keys.X);
             Key(game, Keys.Z);
             Assert.IsType<Steak>(game.Player.Item);
-            StandAt(game, Find<Dog>(game));
+            game.StandAt(Find<Dog>(game));
             Key(game, Keys.Z);
             Assert.True(Find<Dog>(game).Eating);
 
             var vase = Hold<Vase>(game);
-            StandAt(game, mower);
+            game.StandAt(mower);
             Key(game, Keys.Z);
             Assert.True(game.Shows("That won't work!"));
-            StandAt(game, kitchen.Sink);
+            game.StandAt(kitchen.Sink);
             Key(game, Keys.X);
             Key(game, Keys.Z);
             Assert.True(vase.Full);
-            StandAt(game, mower);
+            game.StandAt(mower);
             Key(game, Keys.Z);
             Assert.True(game.Shows("I'd love to,\nbut he'd see me!"));
             Assert.True(mower.On);
 
-            StandAt(game, sprinkler);
+            game.StandAt(sprinkler);
             Key(game, Keys.X);
             Assert.True(sprinkler.On);
-            StandAt(game, mower);
+            game.StandAt(mower);
             Key(game, Keys.Z);
             Assert.False(mower.On);
             Assert.False(Sounding(game, "Lawnmower"));
@@ -179,24 +169,24 @@ namespace Alone.Tests
             AppStore.MarkPurchased();
             Key(game, Keys.Enter);
             var kitchen = (Kitchen)game.GetRoom("Kitchen");
-            StandAt(game, kitchen.StairsUp);
+            game.StandAt(kitchen.StairsUp);
             Key(game, Keys.X);
             Assert.Same(kitchen, game.Player.Room);
 
             var fridge = Find<Fridge>(game, "Garage");
-            StandAt(game, fridge);
+            game.StandAt(fridge);
             Key(game, Keys.X);
-            StandAt(game, fridge.Item);
+            game.StandAt(fridge.Item);
             Key(game, Keys.Z);
             Assert.IsType(kidsOnly ? typeof(IceCream) : typeof(WineBottle), game.Player.Item);
-            StandAt(game, Find<Table>(game, "Kitchen"));
+            game.StandAt(Find<Table>(game, "Kitchen"));
             Key(game, Keys.Z);
             Assert.True(kitchen.Mom.Distracted);
             Assert.Equal(kidsOnly ? "EatIceCream" : "DrinkWine", kitchen.Mom.Animation.CurrentSequence.Name);
             Assert.False(Sounding(game, "MomPhone"));
             Assert.Contains("MomDistracted", AppStore.AchievementInterface.Awarded);
 
-            StandAt(game, kitchen.StairsUp);
+            game.StandAt(kitchen.StairsUp);
             Key(game, Keys.X);
             Assert.Same(game.GetRoom("Hallway"), game.Player.Room);
         }
@@ -208,7 +198,7 @@ namespace Alone.Tests
             PixGameBase.Random = new PixRandom(new Random(3));
             var bed = Find<KittyBed>(game);
             Hold<Yarn>(game);
-            StandAt(game, bed);
+            game.StandAt(bed);
             Key(game, Keys.Z);
             Assert.IsType<Yarn>(bed.Item);
             foreach (var kitten in game.Kittens)
@@ -231,7 +221,7 @@ namespace Alone.Tests
             var brother = ((BedroomBrother)game.GetRoom("BedroomBrother")).Brother;
 
             var pyjamas = Hold<Pyjamas>(game);
-            StandAt(game, washer);
+            game.StandAt(washer);
             Key(game, Keys.X);
             Key(game, Keys.Z);
             Assert.True(game.Shows("Nope. Not without some\ndetergent in there."));
@@ -244,22 +234,22 @@ namespace Alone.Tests
             game.Run(10.5f);
             Assert.True(pyjamas.Clean && pyjamas.Wet);
             Key(game, Keys.X);
-            StandAt(game, pyjamas);
+            game.StandAt(pyjamas);
             Key(game, Keys.Z);
-            StandAt(game, dryer);
+            game.StandAt(dryer);
             Key(game, Keys.X);
             Key(game, Keys.Z);
             Key(game, Keys.X);
             game.Run(10.5f);
             Key(game, Keys.X);
-            StandAt(game, pyjamas);
+            game.StandAt(pyjamas);
             Key(game, Keys.Z);
             Assert.Equal("Clean Pyjamas", game.Player.Item.Name);
             Assert.False(pyjamas.Wet);
 
             game.Player.Item = null;
             Hold<ComicBook>(game);
-            StandAt(game, brother);
+            game.StandAt(brother);
             game.Player.X = brother.Room.StartX + 25 * PixGame.PixelScale;
             game.Run(0.1f, Keys.Right);
             game.Run(3f);
@@ -268,7 +258,7 @@ namespace Alone.Tests
             Assert.Equal(EBrotherBehavior.Read, brother.Behavior);
 
             game.Player.Item = pyjamas;
-            StandAt(game, brother);
+            game.StandAt(brother);
             Key(game, Keys.Z);
             Assert.Contains("BrotherAsleep", AppStore.AchievementInterface.Awarded);
             game.Run(6f);
@@ -283,13 +273,13 @@ namespace Alone.Tests
             PixGameBase.Random = new PixRandom(new Steady());
             var brother = ((BedroomBrother)game.GetRoom("BedroomBrother")).Brother;
             var item = Find<RCCarAsItem>(game);
-            StandAt(game, item);
+            game.StandAt(item);
             Key(game, Keys.Z);
             Assert.Same(item, game.Player.Item);
             game.Player.X = item.Room.StartX + 60 * PixGame.PixelScale;
             Key(game, Keys.Z);
             game.Run(2f);
-            StandAt(game, item);
+            game.StandAt(item);
             Key(game, Keys.X);
             var car = Assert.IsType<RCCar>(game.CameraFocusEntity);
             Assert.True(game.Player.ControllingCar);

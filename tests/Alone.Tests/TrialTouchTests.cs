@@ -19,7 +19,7 @@ namespace Alone.Tests
             var console = CaptureConsole();
             var kitchen = DistractMom(game);
 
-            StandAt(game, kitchen.StairsUp);
+            game.StandAt(kitchen.StairsUp);
             game.Press(Keys.X);
             Assert.True(game.Shows("can't go upstairs"));
             Assert.True(game.Paused);
@@ -30,7 +30,7 @@ namespace Alone.Tests
             Assert.Same(kitchen, game.CurrentRoom);
 
             var back = game.GetRoom("BackRoomFront") as BackRoomFront;
-            StandAt(game, back.StairsDown);
+            game.StandAt(back.StairsDown);
             game.Press(Keys.X);
             Assert.True(game.Shows("can't go downstairs"));
             game.Press(Keys.Enter);
@@ -67,11 +67,11 @@ namespace Alone.Tests
             Assert.Contains("Store: rate", console.ToString());
             game.Press(Keys.Escape);
 
-            StandAt(game, kitchen.StairsUp);
+            game.StandAt(kitchen.StairsUp);
             game.Press(Keys.X);
             game.Run(0.5f);
             Assert.Same(game.GetRoom("Hallway"), game.CurrentRoom);
-            StandAt(game, (game.GetRoom("BackRoomFront") as BackRoomFront).StairsDown);
+            game.StandAt((game.GetRoom("BackRoomFront") as BackRoomFront).StairsDown);
             game.Press(Keys.X);
             game.Run(0.5f);
             Assert.Same(game.GetRoom("BackRoomBasement"), game.CurrentRoom);
@@ -96,14 +96,14 @@ namespace Alone.Tests
             AppStore.MarkPurchased();
             game.Press(Keys.Enter);
 
-            StandAt(game, kitchen.StairsUp);
+            game.StandAt(kitchen.StairsUp);
             game.Press(Keys.X);
             game.Run(0.5f);
             Assert.Same(kitchen, game.CurrentRoom);
             Assert.True(game.Shows("Finish your homework"));
 
             DistractMom(game);
-            StandAt(game, kitchen.StairsUp);
+            game.StandAt(kitchen.StairsUp);
             game.Press(Keys.X);
             game.Run(0.5f);
             Assert.Equal(0, game.NumPopups);
@@ -120,12 +120,12 @@ namespace Alone.Tests
             Assert.InRange(game.Player.MidX, target - 7 * 4, target + 7 * 4);
 
             var kitchen = game.GetRoom("Kitchen") as Kitchen;
-            StandAt(game, kitchen.StairsUp);
+            game.StandAt(kitchen.StairsUp);
             var her = new Vector2(game.Player.MidX - game.CameraX, game.Player.Y - game.CameraY);
             Click(game, her + new Vector2(-7 * 30, 0), true);
             game.Run(0.1f);
             Assert.False(game.Shows("Finish your homework"));
-            StandAt(game, kitchen.StairsUp);
+            game.StandAt(kitchen.StairsUp);
             Click(game, her, true);
             game.Run(0.1f);
             Assert.True(game.Shows("Finish your homework"));
@@ -137,7 +137,7 @@ namespace Alone.Tests
             var game = GameRunner.StartInGame();
             var console = CaptureConsole();
             var kitchen = game.GetRoom("Kitchen") as Kitchen;
-            StandAt(game, kitchen.StairsUp);
+            game.StandAt(kitchen.StairsUp);
             float x = game.Player.X;
             Touch(game, game.ActionContextDisplay.Children[0].Bounds);
             game.Run(0.5f);
@@ -145,25 +145,25 @@ namespace Alone.Tests
             Assert.Equal(x, game.Player.X);
 
             var comic = game.Scene.Objects.OfType<ComicBook>().First();
-            StandAt(game, comic);
+            game.StandAt(comic);
             Touch(game, game.ActionContextDisplay.Children[1].Bounds);
             Assert.Same(comic, game.Player.Item);
 
-            Touch(game, Button(game, "ShowPauseMenu").Bounds, 0.2f);
+            Touch(game, game.Button("ShowPauseMenu").Bounds, 0.2f);
             Assert.True(game.Paused);
             game.Press(Keys.Down); game.Press(Keys.Down); game.Press(Keys.Enter);
-            Touch(game, Button(game, "Facebook").Bounds);
-            Touch(game, Button(game, "Twitter").Bounds);
+            Touch(game, game.Button("Facebook").Bounds);
+            Touch(game, game.Button("Twitter").Bounds);
             game.Run(0.1f);
             Assert.Contains("Open URL: http://facebook.com/examplestudio", console.ToString());
             Assert.Contains("Open URL: http://twitter.com/ExampleStudio", console.ToString());
-            Touch(game, Button(game, "ContinueOrBack").Bounds, 0.2f);
+            Touch(game, game.Button("ContinueOrBack").Bounds, 0.2f);
             Assert.Equal(0, game.NumPopups);
             game.Press(Keys.Escape);
 
-            StandAt(game, (game.GetRoom("BackRoomFront") as BackRoomFront).StairsDown);
+            game.StandAt((game.GetRoom("BackRoomFront") as BackRoomFront).StairsDown);
             game.Press(Keys.X);
-            Touch(game, Button(game, "PurchaseGame").Bounds, 0.2f);
+            Touch(game, game.Button("PurchaseGame").Bounds, 0.2f);
             Assert.Equal(0, game.NumPopups);
             Assert.Contains("purchase", console.ToString());
         }
@@ -178,14 +178,14 @@ namespace Alone.Tests
             game.Press(Keys.Space);
 
             float x = game.Player.X;
-            Touch(game, Button(game, "Right").Bounds, 0.5f);
+            Touch(game, game.Button("Right").Bounds, 0.5f);
             Assert.True(game.Player.X > x + 50);
             x = game.Player.X;
-            Touch(game, Button(game, "Left").Bounds, 0.5f);
+            Touch(game, game.Button("Left").Bounds, 0.5f);
             Assert.True(game.Player.X < x - 50);
 
-            StandAt(game, (game.GetRoom("Kitchen") as Kitchen).StairsUp);
-            var interact = Walk(game.UserInterface).OfType<TextTouchButton>().First(b => b.Name == "Interact");
+            game.StandAt((game.GetRoom("Kitchen") as Kitchen).StairsUp);
+            var interact = GameRunner.Walk(game.UserInterface).OfType<TextTouchButton>().First(b => b.Name == "Interact");
             Touch(game, interact.Bounds);
             game.Run(0.1f);
             Assert.True(game.Shows("Finish your homework"));
@@ -199,7 +199,7 @@ namespace Alone.Tests
             // A press held while the menu opens, twice: the button is let go each time.
             for (int i = 0; i < 2; i++)
             {
-                Click(game, Button(game, "ShowPauseMenu").Bounds.Center.ToVector2(), false, 0.2f);
+                Click(game, game.Button("ShowPauseMenu").Bounds.Center.ToVector2(), false, 0.2f);
                 Assert.True(game.Paused);
                 Click(game, game.Scene.DrawCommands.Last(c => c.Text == "Resume").Position + new Vector2(5, 5));
                 Assert.False(game.Paused);
@@ -210,7 +210,7 @@ namespace Alone.Tests
             game.Press(Keys.Escape);
             game.Press(Keys.Down);
             game.Press(Keys.Enter);
-            Touch(game, Button(game, "ContinueOrBack").Bounds, 0.2f);
+            Touch(game, game.Button("ContinueOrBack").Bounds, 0.2f);
             Assert.Equal(0, game.NumPopups);
             game.Press(Keys.Enter);
             Assert.Equal(1, game.NumPopups);
@@ -239,14 +239,6 @@ namespace Alone.Tests
             return kitchen;
         }
 
-        private static void StandAt(AloneGame game, RoomObject thing)
-        {
-            game.Player.X = thing.X + thing.Width / 2 - game.Player.Width / 2;
-            game.Player.Y = game.GetContainingRoom(thing).FloorMid - game.Player.Height;
-            game.MoveCameraInstantly = true;
-            game.Run(0.1f);
-        }
-
         /// <summary>A press and release, as the host makes them from a mouse click, with its tap gestures.</summary>
         private static void Click(AloneGame game, Vector2 at, bool twice = false, float hold = GameRunner.Frame)
         {
@@ -263,20 +255,6 @@ namespace Alone.Tests
         private static void Touch(AloneGame game, Rectangle bounds, float hold = GameRunner.Frame)
         {
             Click(game, bounds.Center.ToVector2(), false, hold);
-        }
-
-        private static TouchButton Button(AloneGame game, string name)
-        {
-            return Walk(game.UserInterface).OfType<TouchButton>().First(b => b.Name == name && b.Visible);
-        }
-
-        private static System.Collections.Generic.IEnumerable<UIElement> Walk(UIElement element)
-        {
-            yield return element;
-            foreach (var child in element.Elements)
-            {
-                foreach (var inner in Walk(child)) yield return inner;
-            }
         }
     }
 }
