@@ -103,6 +103,19 @@ namespace PixelEngine
             PixGame.Instance.Scene.DrawImageAbsolute(image, -1, ref destination, color);
         }
 
+        /// <summary>The four strips of the given thickness along the element's edges.</summary>
+        protected Rectangle[] Edges(int thickness)
+        {
+            var bounds = Bounds;
+            return new[]
+            {
+                new Rectangle(bounds.X, bounds.Y, bounds.Width, thickness),
+                new Rectangle(bounds.X, bounds.Bottom - thickness, bounds.Width, thickness),
+                new Rectangle(bounds.X, bounds.Y, thickness, bounds.Height),
+                new Rectangle(bounds.Right - thickness, bounds.Y, thickness, bounds.Height),
+            };
+        }
+
         public virtual void HandleInput(PixInputManager inputManager) { }
 
         public virtual bool HandleTouch(PixTouch touch) { return false; }
@@ -404,17 +417,12 @@ namespace PixelEngine
 
         protected override void DrawContents()
         {
-            int border = Math.Max(1, PixGameBase.PixelScale / 2);
-            var bounds = Bounds;
             var color = Pressed ? PixColor.Orange : PixColor.White;
-            var top = new Rectangle(bounds.X, bounds.Y, bounds.Width, border);
-            var bottom = new Rectangle(bounds.X, bounds.Bottom - border, bounds.Width, border);
-            var left = new Rectangle(bounds.X, bounds.Y, border, bounds.Height);
-            var right = new Rectangle(bounds.Right - border, bounds.Y, border, bounds.Height);
-            DrawRectangle(ref top, color);
-            DrawRectangle(ref bottom, color);
-            DrawRectangle(ref left, color);
-            DrawRectangle(ref right, color);
+            foreach (var edge in Edges(Math.Max(1, PixGameBase.PixelScale / 2)))
+            {
+                var area = edge;
+                DrawRectangle(ref area, color);
+            }
         }
     }
 
@@ -489,17 +497,10 @@ namespace PixelEngine
         {
             if (outline != null)
             {
-                int border = PixGameBase.PixelScale;
-                var bounds = Bounds;
-                var color = PixColor.White;
-                var top = new Rectangle(bounds.X, bounds.Y, bounds.Width, border);
-                var bottom = new Rectangle(bounds.X, bounds.Bottom - border, bounds.Width, border);
-                var left = new Rectangle(bounds.X, bounds.Y, border, bounds.Height);
-                var right = new Rectangle(bounds.Right - border, bounds.Y, border, bounds.Height);
-                DrawImage(outline, top);
-                DrawImage(outline, bottom);
-                DrawImage(outline, left);
-                DrawImage(outline, right);
+                foreach (var edge in Edges(PixGameBase.PixelScale))
+                {
+                    DrawImage(outline, edge);
+                }
             }
         }
     }
