@@ -20,6 +20,10 @@ namespace PixelEngine
         public const string FontFile = "/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf";
 
         private static HostGame host;
+        // MonoGame reads the window's events only inside its own run loop; its platform's loop step is called directly.
+        private static object platform;
+        private static MethodInfo runLoop;
+        private static FieldInfo isExiting;
 
         /// <summary>Reports the window's size for the reference width.</summary>
         public void SetScreenScale(int referenceWidth, out int x, out int y)
@@ -32,6 +36,9 @@ namespace PixelEngine
         {
             host = new HostGame(game);
             host.RunOneFrame();
+            platform = typeof(Game).GetField("Platform", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(host);
+            runLoop = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.Instance | BindingFlags.NonPublic);
+            isExiting = platform.GetType().GetField("_isExiting", BindingFlags.Instance | BindingFlags.NonPublic);
             var show = (Delegate)typeof(Game).Assembly.GetType("Sdl+Window").GetField("Show", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
             show.DynamicInvoke(host.Window.Handle);
         }
@@ -45,10 +52,8 @@ namespace PixelEngine
         public static void CheckEvents()
         {
             if (host == null) return;
-            var platformField = typeof(Game).GetField("Platform", BindingFlags.Instance | BindingFlags.NonPublic);
-            var platform = platformField.GetValue(host);
-            platform.GetType().GetMethod("SdlRunLoop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(platform, null);
-            if ((int)platform.GetType().GetField("_isExiting", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(platform) > 0)
+            runLoop.Invoke(platform, null);
+            if ((int)isExiting.GetValue(platform) > 0)
             {
                 System.Environment.Exit(0);
             }
