@@ -189,7 +189,8 @@ namespace AdventureLib
                 || StartY > AdventureGame.Instance.CameraY + AdventureGame.Instance.ScreenHeight || EndY < AdventureGame.Instance.CameraY)
                 return;
 
-            backdrop.Draw();
+            if (backdrop != null)
+                backdrop.Draw();
         }
 
         /// <summary>

@@ -80,6 +80,16 @@ namespace Alone.Tests
         }
 
         [Fact]
+        public void ARoomWithNoBackdropIsDrawnInViewWithoutOne()
+        {
+            var game = GameRunner.StartInGame();
+            var street = game.CurrentRoom;
+            game.AddObject(new Room(street.StartX, street.StartY, null));
+            game.Run(0.1f);
+            Assert.True(game.Shows("Finally home..."));
+        }
+
+        [Fact]
         public void SideDoorsBlockUntilOpenedAndALockedSideSaysSo()
         {
             var game = GameRunner.StartInGame();
