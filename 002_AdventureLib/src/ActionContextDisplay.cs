@@ -140,7 +140,7 @@ namespace AdventureLib
 
             interactButton.Visible = !string.IsNullOrEmpty(interactText.Text);
             itemButton.Visible = !string.IsNullOrEmpty(itemText.Text);
-            this.Visible = interactDisplay.Visible || itemDisplay.Visible;
+            this.Visible = interactButton.Visible || itemButton.Visible;
             // Prompt sizes may have changed, so the interface is asked to lay itself out again.
             PixGame.Instance.UserInterface.NeedLayoutUpdate = true;
         }

@@ -60,6 +60,7 @@ namespace AdventureLib
                 // not called.
                 if (force)
                 {
+                    oldItemDepth = item.Depth;
                     Item = item;
                     Item.Container = this;
                     return true;
@@ -90,7 +91,7 @@ namespace AdventureLib
                 return false;
             }
 
-            // Requires Item to be non-null; restores the depth saved at placement.
+            // Requires Item to be non-null; restores the depth saved when it was stored or placed.
             Item.Depth = oldItemDepth;
             Item.Container = null;
             Item = null;
