@@ -67,6 +67,10 @@ namespace Alone
 		
 		public override void Update(float secondsElapsed)
 		{
+			// Once finished the credits stay hidden, however long they are left in the game.
+			if (Finished)
+				return;
+			
 			secondsSoFar += secondsElapsed;
 			
 			switch (fadeState)

@@ -29,6 +29,18 @@ namespace Alone.Tests
         }
 
         [Fact]
+        public void CreditsLeftInTheGameAfterTheLastEntryStayFinished()
+        {
+            var game = GameRunner.StartInGame();
+            var credits = new FadeCredits { Credits = new[] { "Quiet, Please!" } };
+            game.AddObject(credits);
+            game.Run(4.5f);
+            Assert.True(credits.Finished);
+            game.Run(5f);
+            Assert.True(credits.Finished);
+        }
+
+        [Fact]
         public void TheSkipInputSkipsTheIntro()
         {
             var game = GameRunner.Start();
