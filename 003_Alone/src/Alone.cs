@@ -610,7 +610,7 @@ namespace Alone
             while (particle.X > PixGame.Instance.CameraX + PixGame.Instance.ScreenWidth)
                 particle.X -= PixGame.Instance.ScreenWidth + PixelScale;
             while (particle.X < PixGame.Instance.CameraX - PixelScale)
-                particle.X += PixGame.Instance.ScreenWidth;
+                particle.X += PixGame.Instance.ScreenWidth + PixelScale;
 
             // Only about one update in ten picks a new velocity, so flakes keep a heading for a
             // while instead of jittering every frame.

@@ -29,7 +29,7 @@ namespace Alone
 			Animation.AddSequence("Kid2",new int[] {2,3},1.2f,true);
 			Animation.AddSequence("Kid3",new int[] {4,5},0.9f,true);
 			Animation.AddSequence("Kid4",new int[] {0,1},1.8f,true);
-			Animation.AddSequence("Kid5",new int[] {2,5},1.5f,true);
+			Animation.AddSequence("Kid5",new int[] {2,3},1.5f,true);
 		}
 	}
 }

@@ -101,7 +101,7 @@ namespace Alone
                     if (dd < PixGame.PixelScale*2)
                     {
                         dist = target.MidX - MidX;
-                        if (dist < PixGame.PixelScale*40 ||  Room == target.Room)
+                        if (Math.Abs(dist) < PixGame.PixelScale*40 ||  Room == target.Room)
                         {
                             // A target exactly level in X (dist 0) sends the kitten left.
                             goRight = dist > 0 ;

@@ -46,7 +46,11 @@ namespace Alone
             {
                 if (tvSound != null) // It's currently on -- turn it off.
                 {
-                    tvSound.Pause();
+                    // Static is made anew at each switch-on, so only channel sounds are kept.
+                    if (Broken)
+                        tvSound.Stop();
+                    else
+                        tvSound.Pause();
                     tvSound = null;
 
                     PixGame.Instance.PlaySound("Click", Room.Volume);
