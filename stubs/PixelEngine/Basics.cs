@@ -1,4 +1,4 @@
-// Stand-in for the maker's PixelEngine (not in the repository, served by no registry): colours,
+// Stand-in for the maker's PixelEngine (not in the repository): colours,
 // images, masks, fonts, random numbers, sounds and the saved state, at their simplest working level.
 using System;
 using System.Collections.Generic;
@@ -37,8 +37,6 @@ namespace PixelEngine
         public int ArtHeight { get; private set; }
         public int Width { get { return ArtWidth * PixGameBase.PixelScale; } }
         public int Height { get { return ArtHeight * PixGameBase.PixelScale; } }
-        /// <summary>The host's texture, made when the image is first drawn.</summary>
-        public object Texture { get; set; }
 
         public PixImage(string name, string path, int artWidth, int artHeight)
         {

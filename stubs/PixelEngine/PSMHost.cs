@@ -138,8 +138,7 @@ namespace PixelEngine
 
             protected override void Draw(GameTime gameTime)
             {
-                var background = game.BackgroundColor;
-                GraphicsDevice.Clear(background.ToColor());
+                GraphicsDevice.Clear(game.BackgroundColor.ToColor());
                 game.Draw();
                 spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.PointClamp);
                 foreach (var command in game.Scene.DrawCommands)

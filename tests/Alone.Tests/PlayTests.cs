@@ -314,8 +314,7 @@ namespace Alone.Tests
             Assert.Null(fridge.Item);
 
             game.Press(Keys.Z);
-            var steak = fridge.Item;
-            Assert.IsType<Steak>(steak);
+            Assert.IsType<Steak>(fridge.Item);
             var ladder = game.Scene.Objects.OfType<Ladder>().First();
             game.RemoveObject(ladder);
             game.Player.Item = ladder;
@@ -335,7 +334,6 @@ namespace Alone.Tests
         [Fact]
         public void TheBrotherPicksUpALooseItemAndDropsItAgain()
         {
-            PixGameBase.Random = new PixRandom(new System.Random(3));
             var game = GameRunner.StartInGame();
             var room = (BedroomBrother)game.GetRoom("BedroomBrother");
             var brother = room.Brother;

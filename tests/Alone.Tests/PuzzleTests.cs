@@ -10,8 +10,6 @@ namespace Alone.Tests
     /// <summary>The TV and Dad, the lawnmower, Mom, the kittens and the brother, played with the keys.</summary>
     public class PuzzleTests : IDisposable
     {
-        private readonly PixRandom random = PixGameBase.Random;
-
         public PuzzleTests()
         {
             AppStore.AchievementInterface = new AchievementInterface();
@@ -19,7 +17,6 @@ namespace Alone.Tests
 
         public void Dispose()
         {
-            PixGameBase.Random = random;
             AppStore.IsKidsOnly = false;
         }
 

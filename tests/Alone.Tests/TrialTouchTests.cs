@@ -117,12 +117,12 @@ namespace Alone.Tests
             float target = game.Player.MidX + 300;
             Click(game, new Vector2(target - game.CameraX, game.ScreenHeight / 2));
             game.Run(3f);
-            Assert.InRange(game.Player.MidX, target - 7 * 4, target + 7 * 4);
+            Assert.InRange(game.Player.MidX, target - PixGame.PixelScale * 4, target + PixGame.PixelScale * 4);
 
             var kitchen = game.GetRoom("Kitchen") as Kitchen;
             game.StandAt(kitchen.StairsUp);
             var her = new Vector2(game.Player.MidX - game.CameraX, game.Player.Y - game.CameraY);
-            Click(game, her + new Vector2(-7 * 30, 0), true);
+            Click(game, her + new Vector2(-PixGame.PixelScale * 30, 0), true);
             game.Run(0.1f);
             Assert.False(game.Shows("Finish your homework"));
             game.StandAt(kitchen.StairsUp);
@@ -172,7 +172,7 @@ namespace Alone.Tests
         public void WithTouchControlsTheArrowAndActionButtonsWork()
         {
             GameRunner.Start(); // a fresh store and saved state
-            var game = new AloneGame(960, 544, EScreenSize.Large, true, true);
+            var game = new AloneGame(PSMHost.WindowWidth, PSMHost.WindowHeight, EScreenSize.Large, true, true);
             game.Initialize();
             game.Run(0.1f);
             game.Press(Keys.Space);
