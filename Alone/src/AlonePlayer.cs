@@ -16,7 +16,7 @@ namespace Alone
 		
 		public AlonePlayer ()
 		{
-			Animation = new PixAnimation((PixGame.Instance as PixGameBase).GetImage("Girl"),
+			Animation = new PixAnimation(PixGame.Instance.GetImage("Girl"),
 			                             7 * PixGame.PixelScale, 12 * PixGame.PixelScale);
 			Animation.AddSequence ("WalkLeft", new int[]{ 0, 1}, 0f, true, Step);
 			Animation.AddSequence ("WalkRight", new int[]{ 2, 3}, 0f, true, Step);
@@ -50,7 +50,7 @@ namespace Alone
 		void Step ()
 		{
 			// play a step sound!
-			(PixGame.Instance as PixGameBase).PlaySound("Step");
+			PixGame.Instance.PlaySound("Step");
 		}
 
 		public void UpdateContext()
@@ -295,7 +295,7 @@ namespace Alone
 							PixGame.Instance.RemoveObject (Item);
 
 							// play a sound when he picks it up
-							(PixGame.Instance as PixGameBase).PlaySound(Item.Sound);
+							PixGame.Instance.PlaySound(Item.Sound);
 						}
 					}
 				}
@@ -316,7 +316,7 @@ namespace Alone
 			if (Item != null)
 			{
 				// play a sound when he drops it
-				(PixGame.Instance as PixGameBase).PlaySound(Item.Sound);
+				PixGame.Instance.PlaySound(Item.Sound);
 
 				Item.X = X + PixGame.PixelScale * 3;
 				Item.Y = Y + PixGame.PixelScale * 3;

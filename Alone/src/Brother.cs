@@ -525,7 +525,7 @@ namespace Alone
 				if (targetObject is BrotherBed)
 				{
 					needExit = false;
-					desiredPosition = ((BrotherBed)targetObject).MidX;
+					desiredPosition = targetObject.MidX;
 				}
 				else
 				{

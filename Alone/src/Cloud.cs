@@ -17,7 +17,7 @@ namespace Alone
 
 		public Cloud ()
 		{
-			var image = (PixGame.Instance as PixGameBase).GetImage(cloudBucket.Choose());
+			var image = PixGame.Instance.GetImage(cloudBucket.Choose());
 			Animation = new PixAnimation(image, image.Width, image.Height);
 			Animation.AddSequence("Default", new int[]{0});
 		}

@@ -13,7 +13,7 @@ namespace Alone
 
 		public Dog ()
 		{
-			Animation = new PixAnimation((PixGame.Instance as PixGameBase).GetImage("Dog"), 
+			Animation = new PixAnimation(PixGame.Instance.GetImage("Dog"), 
 			                             7 * PixGame.PixelScale, 9 * PixGame.PixelScale);
 			Animation.AddSequence ("Drool", new int[]{ 0, 1, 1, 0, 1, 0, 0, 0, 1 },.6f, true);
 			Open = true;
@@ -40,7 +40,7 @@ namespace Alone
 				}
 				else
 				{
-					(PixGame.Instance as PixGameBase).PlaySound("DogBark");
+					PixGame.Instance.PlaySound("DogBark");
 					AloneGame.Instance.Player.SayText("I don't think he likes me...", 2);
 				}
 			}

@@ -17,7 +17,7 @@ namespace Alone
 
 		public GarageDoor ()
 		{
-			Animation = new PixAnimation((PixGame.Instance as PixGameBase).GetImage("GarageDoor"),
+			Animation = new PixAnimation(PixGame.Instance.GetImage("GarageDoor"),
 			                             27 * PixGame.PixelScale, 25 * PixGame.PixelScale);
 			Animation.AddSequence ("Closed", new int[]{ 0 });
 			Animation.AddSequence ("Open", new int[]{ 1, 2 }, .6f);
@@ -39,12 +39,12 @@ namespace Alone
 			if (frame == 0)
 			{
 				Animation.PlaySequence ("Open");
-				(PixGame.Instance as PixGameBase).PlaySound("GarageDoor");
+				PixGame.Instance.PlaySound("GarageDoor");
 			}
 			else if (frame == 2)
 			{
 				Animation.PlaySequence ("Close");
-				(PixGame.Instance as PixGameBase).PlaySound("GarageDoor");
+				PixGame.Instance.PlaySound("GarageDoor");
 			}
 		}
 	}

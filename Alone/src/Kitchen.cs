@@ -46,7 +46,7 @@ namespace Alone
             {
                 // The player's reply starts only after Mom's three second line ends, via the
                 // callback.
-                Mom.SayText ("Finish your homework\nbefore you go upstairs!",3,()=>{(AloneGame.Instance.Player as Speaker).SayText ("I don't even *have*\nhomework! I need to\ndistract her somehow...",3);});
+                Mom.SayText ("Finish your homework\nbefore you go upstairs!",3,()=>{AloneGame.Instance.Player.SayText ("I don't even *have*\nhomework! I need to\ndistract her somehow...",3);});
                 return false;
             };
             AddObject (StairsUp);

@@ -50,12 +50,12 @@ namespace Alone
 		public
 		Lawnmower ()
 		{
-			Animation = new PixAnimation((PixGame.Instance as AloneGame).GetImage("Lawnmower"),
+			Animation = new PixAnimation(PixGame.Instance.GetImage("Lawnmower"),
 			                             13 * PixGame.PixelScale, 11 * PixGame.PixelScale);
 			Animation.AddSequence ("MowLeft", new int[]{ 0 });
 			Animation.AddSequence ("MowRight", new int[]{ 1 });
 			Depth = .92f;
-			smokeParticleSystem = new PixParticleSystem((PixGame.Instance as PixGameBase).GetImage("Smoke"), PixGame.PixelScale * 4,
+			smokeParticleSystem = new PixParticleSystem(PixGame.Instance.GetImage("Smoke"), PixGame.PixelScale * 4,
 			                                            PixGame.PixelScale * 4, 50);
 			smokeParticleSystem.AddParticleType("Smoke", new SimplePhysicsParticle
 			                                    {
@@ -76,7 +76,7 @@ namespace Alone
 			base.AddedToGame ();
 			// Starts the looping engine sound muted; Update raises it to the room volume on the
 			// next frame.
-			lawnmowerSound = (PixGame.Instance as PixGameBase).StartSound("Lawnmower", true);
+			lawnmowerSound = PixGame.Instance.StartSound("Lawnmower", true);
 			lawnmowerSound.SetVolume(0);
 		}
 		
@@ -106,7 +106,7 @@ namespace Alone
 				On = false;
 				AloneGame.Instance.Player.Item = null;
 				
-				(PixGame.Instance as PixGameBase).PlaySound("LawnmowerSputter");
+				PixGame.Instance.PlaySound("LawnmowerSputter");
 				if (AppStore.AchievementInterface != null)
 				{
 					AppStore.AchievementInterface.AwardAchievement("MowerSabotaged");

@@ -61,12 +61,12 @@ namespace Alone
 
 		public Sprinkler ()
 		{
-			Animation = new PixAnimation((PixGame.Instance as PixGameBase).GetImage("Sprinkler"), 
+			Animation = new PixAnimation(PixGame.Instance.GetImage("Sprinkler"), 
 			                             3 * PixGame.PixelScale, 3 * PixGame.PixelScale);
 			Animation.AddSequence ("Default", new int[]{ 0 });
 			Depth = .91f;
 
-			(AloneGame.Instance.PixelParticleSystem as PixelParticleSystem).AddParticleType("Water", 
+			AloneGame.Instance.PixelParticleSystem.AddParticleType("Water", 
 			                                              waterParticle = new SimplePhysicsParticle
 			                                              {
 			                                              	Frames = new int[]{0},

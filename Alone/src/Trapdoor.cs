@@ -11,7 +11,7 @@ namespace Alone
 		
 		public Trapdoor()
 		{
-			Animation = new PixAnimation((PixGame.Instance as AloneGame).GetImage("Trapdoor"), PixGame.PixelScale * 14, PixGame.PixelScale * 13);
+			Animation = new PixAnimation(PixGame.Instance.GetImage("Trapdoor"), PixGame.PixelScale * 14, PixGame.PixelScale * 13);
 			Animation.AddSequence("Closed", new int[]{0});
 			Animation.AddSequence("Open", new int[]{1});
 		}

@@ -13,7 +13,7 @@ namespace Alone
 
 		public WallSwitch ()
 		{
-			Animation = new PixAnimation((PixGame.Instance as PixGameBase).GetImage("WallSwitch"),
+			Animation = new PixAnimation(PixGame.Instance.GetImage("WallSwitch"),
 			                             3 * PixGame.PixelScale, 3 * PixGame.PixelScale);
 			Animation.AddSequence ("Default", new int[]{0});
 		}
