@@ -137,7 +137,6 @@ namespace Alone
 				return;
 			}
 
-			var oldX = X;
 			var oldDx = DX;
 			base.Update (secondsElapsed);
 			
@@ -181,24 +180,19 @@ namespace Alone
 				newItemInteractableEntity = collidingEntity as ItemInteractableEntity;
 			}
 
-			// Tracks whether the cached collisions changed; UpdateContext runs every frame anyway.
-			bool forceUpdate = false;
 			if (this.collidingEntity != newEntity)
 			{
 				this.collidingEntity = newEntity;
-				forceUpdate = true;
 			}
 
 			if (this.collidingItem != collidingItem)
 			{
 				this.collidingItem = collidingItem;
-				forceUpdate = true;
 			}
 			
 			if (this.collidingItemInteractableEntity != newItemInteractableEntity)
 			{
 				this.collidingItemInteractableEntity = newItemInteractableEntity;
-				forceUpdate = true;
 			}
 
 			// if this is a door, and it's closed, don't go through it.
